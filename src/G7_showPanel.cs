@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class G7_showPanel : MonoBehaviour
+{
+    public string planelName;
+    /// <summary>
+    /// Loads the named panel each time this object is enabled, so a repeated enable loads it again.
+    /// </summary>
+    private void OnEnable()
+    {
+        GameObject go = PanelManager.GetInstance().LoadOther("Prefabs/public/" + planelName, GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+    }
+    void Update()
+    {
+        
+    }
+}
