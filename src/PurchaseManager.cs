@@ -25,6 +25,37 @@ public class PurchaseManager : MonoBehaviour, IStoreListener{
  
     private static Dictionary<string,int> dj;  	
 
+    // 商品内容，支付面板和支付宝订单用
+    public static Dictionary<string, string> productBoby = new Dictionary<string, string>
+    {
+        { ADS, "去除广告" },
+        { TIPS2, "第2关提示" },
+        { TIPS3, "第3关提示" },
+        { TIPS4, "第4关提示" },
+        { TIPS5, "第5关提示" },
+        { TIPS6, "第6关提示" },
+        { TIPS7, "第7关提示" },
+        { ALLTIP, "全部提示" },
+        { GOLD30, "30金币" },
+        { LOCK2, "解锁第7关" },
+        { GAMEPASS, "小游戏通关" },
+    };
+    // 商品价格（元）
+    public static Dictionary<string, float> productPrice = new Dictionary<string, float>
+    {
+        { ADS, 6 },
+        { TIPS2, 1 },
+        { TIPS3, 1 },
+        { TIPS4, 1 },
+        { TIPS5, 1 },
+        { TIPS6, 1 },
+        { TIPS7, 1 },
+        { ALLTIP, 6 },
+        { GOLD30, 1 },
+        { LOCK2, 3 },
+        { GAMEPASS, 1 },
+    };
+
 	public static PurchaseManager GetInstance () {
 		if(Instance==null)
 		{
@@ -227,6 +258,11 @@ public class PurchaseManager : MonoBehaviour, IStoreListener{
             GameObject.Find("GameManager").SendMessage("closeWaiting");
             return;
         }
+        // 恢复购买：商店把已购买的商品交给ProcessPurchase，回复后关闭等待面板
+        extensions.GetExtension<IAppleExtensions>().RestoreTransactions(result =>
+        {
+            GameObject.Find("GameManager").SendMessage("closeWaiting");
+        });
     }
 
 }

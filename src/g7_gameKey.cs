@@ -20,6 +20,7 @@ public class g7_gameKey : baseGuizi
         for (int i = 0; i < keyRoot.childCount; i++)
         {
             GameObject item = keyRoot.GetChild(i).gameObject;
+            EventInterface.AddOnEvent(item, gameObject, "Click1");
            bool bo1 = SQLManager.GetInstance().GetPutItemState(item.name, LevelInGame, sceneInGame);
             bool bo2 = SQLManager.GetInstance().GetGetItemState(item.name, LevelInGame);
             // Key not yet picked up: the slot still holds its original key, unless it is slot 1.

@@ -102,7 +102,7 @@ public class putItem_op_2C1 : baseGuizi
 
 
                 // Saved immediately, before any delayed completion.
-                SQLManager.GetInstance().ChangePutItemState(goo.name, sceneInGame, LevelInGame, true);
+                SQLManager.GetInstance().ChangePutItemState(goo.name, LevelInGame, sceneInGame, true);
                 if (checkIsOk())
                 {
 
