@@ -192,29 +192,42 @@ public sealed class TestServer : IDisposable
             {
                 client = listener.AcceptTcpClient();
             }
-            catch (SocketException)
+            catch (Exception)
             {
+                // Stopped with the test.
                 return;
             }
-            using (client)
-            using (NetworkStream stream = client.GetStream())
+            try
             {
-                StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                string target = reader.ReadLine().Split(' ')[1];
-                while (!string.IsNullOrEmpty(reader.ReadLine()))
-                {
-                }
-                string path = target.StartsWith("http") ? new Uri(target).PathAndQuery : target;
-                path = path.Split('?')[0];
-                lock (Requests)
-                {
-                    Requests.Add(path);
-                }
-                byte[] body = answer(path);
-                string head = (body != null ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + (body ?? new byte[0]).Length + "\r\nConnection: close\r\n\r\n";
-                stream.Write(Encoding.ASCII.GetBytes(head));
-                stream.Write(body ?? new byte[0]);
+                Answer(client);
             }
+            catch (IOException)
+            {
+                // The game gave up on this request.
+            }
+        }
+    }
+
+    void Answer(TcpClient client)
+    {
+        using (client)
+        using (NetworkStream stream = client.GetStream())
+        {
+            StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+            string target = reader.ReadLine().Split(' ')[1];
+            while (!string.IsNullOrEmpty(reader.ReadLine()))
+            {
+            }
+            string path = target.StartsWith("http") ? new Uri(target).PathAndQuery : target;
+            path = path.Split('?')[0];
+            lock (Requests)
+            {
+                Requests.Add(path);
+            }
+            byte[] body = answer(path);
+            string head = (body != null ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + (body ?? new byte[0]).Length + "\r\nConnection: close\r\n\r\n";
+            stream.Write(Encoding.ASCII.GetBytes(head));
+            stream.Write(body ?? new byte[0]);
         }
     }
 
