@@ -402,7 +402,7 @@ public class PuzzleTests : GameTest
         Assert.True(Shown(c, "itemRoot/x"));
         Assert.True(c.overShowOBJ2.activeSelf);
         Assert.False(c.overShowOBJ1.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("g5_s3_c2_put"));
+        Assert.True(SQLManager.GetInstance().GetPutItemState("c2", 5, 3));
         Assert.True(Logged("onPut c2"));
         Assert.Null(RowOf("c2"));
     }
