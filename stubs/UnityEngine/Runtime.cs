@@ -109,16 +109,6 @@ namespace UnityEngine
             values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -372,23 +362,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        bool playing;
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
 
         public void Play()
         {
-            playing = clip != null;
             Debug.Log("AudioSource.Play " + (clip != null ? clip.name : "null") + (loop ? " (loop)" : string.Empty));
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
 
         public void PlayOneShot(AudioClip oneShot)

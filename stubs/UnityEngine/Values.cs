@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): the value types and enums the scripts use.
-using System;
 
 namespace UnityEngine
 {
@@ -12,11 +11,6 @@ namespace UnityEngine
         {
             this.x = x;
             this.y = y;
-        }
-
-        public static Vector2 zero
-        {
-            get { return new Vector2(0, 0); }
         }
 
         public static implicit operator Vector3(Vector2 v)
@@ -63,16 +57,6 @@ namespace UnityEngine
         public static Vector3 one
         {
             get { return new Vector3(1, 1, 1); }
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * t;
-        }
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return LerpUnclamped(a, b, Math.Clamp(t, 0f, 1f));
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
