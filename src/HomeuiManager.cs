@@ -251,9 +251,8 @@ public class HomeuiManager : MonoBehaviour
             }
         }
         DestroyObject(itemRoot.Find(itemName).gameObject);
-        // Destroy is deferred to the end of the frame, so childCount here still includes the
-        // removed row.
-        if (itemRoot.childCount < 5)
+        // Destroy is deferred to the end of the frame, so the rows are counted by itemCount.
+        if (itemCount < 5)
         {
             itemRoot.parent.parent.gameObject.GetComponent<ScrollRect>().enabled = false;
             // Puts the list back at the top, since it can no longer be scrolled.

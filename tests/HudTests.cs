@@ -406,6 +406,7 @@ public class HudTests : GameTest
             Assert.Equal(i == 5, scroll.enabled);
         }
         Assert.Equal(480f, Height(rows));
+        rows.localPosition = new Vector3(0, 200, 0);
 
         // An item of the level's inventory leaves it (the kept one stays).
         GameInfoDataManager.GetInstance().saveInventory("L2_1", 10000);
@@ -416,5 +417,8 @@ public class HudTests : GameTest
         Assert.False(PlayerPrefs.HasKey("g2_inventory_L2_1"));
         Assert.Equal("L2_2", PlayerPrefs.GetString("keepInventory"));
         Assert.Equal(4, rows.childCount);
+        // Fewer than 5 rows: no scrolling, and the list back at the top.
+        Assert.False(scroll.enabled);
+        Assert.Equal(0f, rows.localPosition.y);
     }
 }
