@@ -123,16 +123,10 @@ public class g7_putItem_op : baseGuizi
                     }
                 }
 
-                // Sends the item name to the scene object. Here CallObj is used before the null
-                // check below.
-                if (callUseItemMethod != string.Empty)
+                // Sends the item name to the scene object, when there is one.
+                if (callUseItemMethod != string.Empty && CallObj != null)
                 {
                     CallObj.gameObject.SendMessage(callUseItemMethod, Select.name);
-                }
-                if (CallObj == null && CallObjName != string.Empty)
-                {
-                    Debug.LogWarning("请添加场景");
-                    return;
                 }
                 // Placement is saved before the completion check, so a reload restores it.
                 SQLManager.GetInstance().ChangePutItemState(Select.name, LevelInGame, sceneInGame, true);
@@ -158,6 +152,11 @@ public class g7_putItem_op : baseGuizi
                 if (!不销毁道具)
                 {
                     gameSceneManager.instance.useItem(Select.name, true);
+                }
+                if (CallObj == null && CallObjName != string.Empty)
+                {
+                    Debug.LogWarning("请添加场景");
+                    return;
                 }
             }
             else

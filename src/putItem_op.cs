@@ -118,7 +118,7 @@ public class putItem_op : baseGuizi
 
                 }
 
-                if (callUseItemMethod != string.Empty)
+                if (callUseItemMethod != string.Empty && CallObj != null)
                 {
                     CallObj.gameObject.SendMessage(callUseItemMethod, goo.name);
                 }

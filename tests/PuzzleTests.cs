@@ -405,6 +405,24 @@ public class PuzzleTests : GameTest
         Assert.True(SQLManager.GetInstance().GetPutItemState("c2", 5, 3));
         Assert.True(Logged("onPut c2"));
         Assert.Null(RowOf("c2"));
+
+        // Without its scene object a slot still takes, saves and uses up the item.
+        putItem_op m = Slot<putItem_op>("slotM", "m");
+        g7_putItem_op n = Slot<g7_putItem_op>("slotN", "n");
+        m.useItems = "m";
+        n.useItems = "n";
+        m.CallObjName = n.CallObjName = "gone";
+        m.callUseItemMethod = n.callUseItemMethod = "onPut";
+        Go(m, n);
+        Pick("m");
+        Tap(m, "click");
+        Pick("n");
+        Tap(n, "click");
+        Assert.True(Open(m));
+        Assert.True(Open(n));
+        Assert.Null(RowOf("m"));
+        Assert.Null(RowOf("n"));
+        Assert.Equal(1, PlayerPrefs.GetInt("g5_s3_n_put"));
     }
 
     [Fact]
