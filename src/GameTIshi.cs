@@ -95,10 +95,10 @@ public class GameTIshi : MonoBehaviour
                 {
                     Dictionary<string, string> dct = new Dictionary<string, string>();
 
-                    // Columns are ordered as country (stored as BianHao), game id (stored as
-                    // Type), text.
-                    string BianHao = (string)item1.ChildNodes[0].ChildNodes[0].InnerText;
-                    string Type = (string)item1.ChildNodes[1].ChildNodes[0].InnerText;
+                    // Columns are ordered as game id (stored as Type), country (stored as
+                    // BianHao), text.
+                    string BianHao = (string)item1.ChildNodes[1].ChildNodes[0].InnerText;
+                    string Type = (string)item1.ChildNodes[0].ChildNodes[0].InnerText;
                     string Info = (string)item1.ChildNodes[2].ChildNodes[0].InnerText;
                     dct.Add(BianHao, Info);
                     // An empty country cell stops parsing, so all rows after it are ignored.
