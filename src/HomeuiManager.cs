@@ -312,8 +312,8 @@ public class HomeuiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds the rows from the scene's item list. Unlike initAddItem there is no fallback icon:
-    /// the first missing sprite ends the loop, leaving that row and later ones unnamed and blank.
+    /// Rebuilds the rows from the scene's item list. As in initAddItem, a missing sprite gets the
+    /// default icon.
     /// </summary>
     void intItemList()
     {
@@ -327,7 +327,7 @@ public class HomeuiManager : MonoBehaviour
             {
                 print(itemList[i]);
                 print("没有找到资源");
-                return;
+                sp = Resources.Load("default", typeof(Sprite)) as Sprite;
             }
             (itemRoot.GetChild(i)).name = itemList[i];
             GameObject tt = itemRoot.GetChild(i).Find("daoju").gameObject;

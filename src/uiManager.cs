@@ -360,9 +360,12 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void initItemRoot(int item_count)
     {
-        for (int i = 0; i < itemRoot.childCount; i++)
+        // Unparented before Destroy, so the new slots start at index 0.
+        for (int i = itemRoot.childCount - 1; i >= 0; i--)
         {
-            Destroy(itemRoot.GetChild(0).gameObject);
+            Transform child = itemRoot.GetChild(i);
+            child.SetParent(null);
+            Destroy(child.gameObject);
         }
         int count = 0;
         if (item_count < 7)
@@ -408,7 +411,7 @@ public class uiManager : MonoBehaviour
             {
                 MonoBehaviour.print(list[i]);
                 MonoBehaviour.print("没有找到资源");
-                return;
+                sp = Resources.Load("default", typeof(Sprite)) as Sprite;
             }
 
             itemRoot.GetChild(i).name = list[i];

@@ -206,6 +206,13 @@ public class HudTests : GameTest
         Assert.Null(level.GetSelectOBJ());
         Assert.Equal(0, PlayerPrefs.GetInt("item_g1_riji1"));
         Assert.False(Active(hud, "look"));
+
+        // A refresh rebuilds the rows from the item list.
+        uiManager.instance.updataItemList();
+        UnityHost.Frame();
+        Assert.Equal(1, rows.childCount);
+        Assert.Same(rows.GetChild(0), RowOf("g1_yuantong"));
+        Assert.True(Active(rows.GetChild(0), "daoju"));
     }
 
     [Fact]
