@@ -121,7 +121,11 @@ public class g6_game_2 : baseGuizi {
                         timerManager.GetInstance().addTimer(0.5f,over);
                         // Opening animation: the left balls slide 124 units left and the right
                         // ones 124 units right, taking the same 0.5 s as the timer that calls
-                        // onOpen.
+                        // onOpen. The last move is finished first, so each slides from its spot.
+                        itemRoot.Find("1").DOKill(true);
+                        itemRoot.Find("2").DOKill(true);
+                        itemRoot.Find("3").DOKill(true);
+                        itemRoot.Find("4").DOKill(true);
                         itemRoot.Find("1").DOLocalMoveX(itemRoot.Find("1").localPosition.x - 124, 0.5f);
                         itemRoot.Find("2").DOLocalMoveX(itemRoot.Find("2").localPosition.x - 124, 0.5f);
                         itemRoot.Find("3").DOLocalMoveX(itemRoot.Find("3").localPosition.x + 124, 0.5f);

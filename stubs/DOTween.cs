@@ -1,5 +1,5 @@
 // Stand-in for DOTween (the tweening library): the Transform and Image shortcuts the scripts call,
-// SetEase and OnKill. Tweens run on the frame loop, advanced by a kept "[DOTween]" object, as DOTween does.
+// SetEase, OnKill and DOKill. Tweens run on the frame loop, advanced by a kept "[DOTween]" object, as DOTween does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,6 +68,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        // Stops the target's running tweens; with complete they first jump to their end values.
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTweenComponent.Kill(target, complete);
+        }
+
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return To<Vector3, Vector3, VectorOptions>(target, () => target.localPosition,
@@ -216,6 +222,33 @@ namespace DG.Tweening.Core
             }
             t.createdAt = Time.time;
             instance.tweens.Add(t);
+        }
+
+        internal static int Kill(UnityEngine.Object target, bool complete)
+        {
+            if (instance == null)
+            {
+                return 0;
+            }
+            List<Tween> killed = instance.tweens.FindAll(t => t.target == target);
+            instance.tweens.RemoveAll(killed.Contains);
+            foreach (Tween t in killed)
+            {
+                if (complete)
+                {
+                    if (!t.started)
+                    {
+                        t.started = true;
+                        t.Startup();
+                    }
+                    t.Apply(1f);
+                }
+                if (t.onKill != null)
+                {
+                    t.onKill();
+                }
+            }
+            return killed.Count;
         }
 
         void Update()
