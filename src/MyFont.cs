@@ -87,7 +87,7 @@ public class MyFont : MonoBehaviour
             info.uv.height = -1 * ((float)bmInfo.height / mbFont.texHeight);
 
             info.vert.x = bmInfo.offsetX;
-            info.vert.y = 0;
+            info.vert.y = -bmInfo.offsetY;
 
             info.vert.width = bmInfo.width;
             info.vert.height = bmInfo.height ;
