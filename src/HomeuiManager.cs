@@ -356,6 +356,7 @@ public class HomeuiManager : MonoBehaviour
             {
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
+                return;
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);

@@ -16,9 +16,9 @@ public class MoreGameManager : MonoBehaviour
     static MoreGameManager instance;
     public bool isHaveInfo;
     static GameObject obj = null;
-    void Start()
+    void Awake()
     {
-        // Set in Start, so the object survives scene loads only from its first frame on.
+        // Set in Awake, so the object survives scene loads from its creation on.
         DontDestroyOnLoad(gameObject);
     }
 
@@ -40,8 +40,8 @@ public class MoreGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces all listeners with callbc. Once the config is loaded, it answers at once instead of
-    /// downloading again.
+    /// Replaces all listeners with callbc. Once the config and its icons are loaded, it answers at
+    /// once instead of downloading again; while icons are still coming, the last one answers.
     /// </summary>
     public void DownLoadConfig(EventHandler callbc = null)
     {
@@ -50,7 +50,7 @@ public class MoreGameManager : MonoBehaviour
         if (urlList.Count > 0)
         {
             //通知其他管理器
-            if (downLodeOver != null)
+            if (downLodeOver != null && iconInfo.Count == urlList.Count)
             {
                 downLodeOver(isHaveInfo);
             }

@@ -438,6 +438,7 @@ public class uiManager : MonoBehaviour
             {
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
+                return;
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);
