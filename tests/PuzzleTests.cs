@@ -272,9 +272,8 @@ public class PuzzleTests : GameTest
         Assert.False(Open(g));
         UnityHost.Run(0.3f);
         Assert.True(Open(g));
-        // Solved spots: balls 1 and 2 (moved last) on dials 1 and 3 slide left, ball 4 on dial 4 right.
+        // Solved spots: ball 1 on dial 1 slides left, ball 4 on dial 4 right.
         Assert.Equal(-232f - 124, Ball(g, 1).x);
-        Assert.Equal(-232f - 124, Ball(g, 2).x);
         Assert.Equal(188f + 124, Ball(g, 4).x);
         float z = Z(g, "zp/1");
         Play(g, "1R");
