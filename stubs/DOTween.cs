@@ -243,11 +243,8 @@ namespace DG.Tweening.Core
                     }
                     t.Apply(1f);
                 }
-                if (t.onKill != null)
-                {
-                    t.onKill();
-                }
             }
+            RunOnKill(killed);
             return killed.Count;
         }
 
@@ -278,7 +275,12 @@ namespace DG.Tweening.Core
                 }
             }
             tweens.RemoveAll(t => t.target == null || completed.Contains(t));
-            foreach (Tween t in completed)
+            RunOnKill(completed);
+        }
+
+        static void RunOnKill(List<Tween> ended)
+        {
+            foreach (Tween t in ended)
             {
                 if (t.onKill == null)
                 {
