@@ -1,5 +1,5 @@
 using System.Runtime.Serialization.Formatters.Binary;
-using LITJson;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using DG;

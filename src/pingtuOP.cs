@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
-using LITJson;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
