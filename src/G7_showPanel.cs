@@ -8,7 +8,7 @@ public class G7_showPanel : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        GameObject go = PanelManager.GetInstance().LoadOther("Prefabs/public/" + planelName, GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+        PanelManager.GetInstance().LoadOther("Prefabs/public/" + planelName, GameObject.Find("Canvas_ui/Root").transform);
     }
     void Update()
     {

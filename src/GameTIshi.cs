@@ -97,9 +97,9 @@ public class GameTIshi : MonoBehaviour
 
                     // Columns are ordered as game id (stored as Type), country (stored as
                     // BianHao), text.
-                    string BianHao = (string)item1.ChildNodes[1].ChildNodes[0].InnerText;
-                    string Type = (string)item1.ChildNodes[0].ChildNodes[0].InnerText;
-                    string Info = (string)item1.ChildNodes[2].ChildNodes[0].InnerText;
+                    string BianHao = item1.ChildNodes[1].ChildNodes[0].InnerText;
+                    string Type = item1.ChildNodes[0].ChildNodes[0].InnerText;
+                    string Info = item1.ChildNodes[2].ChildNodes[0].InnerText;
                     dct.Add(BianHao, Info);
                     // An empty country cell stops parsing, so all rows after it are ignored.
                     if (BianHao==string.Empty)

@@ -34,7 +34,7 @@ public class HomeuiManager : MonoBehaviour
     Transform huiquBtn;
     public Transform beibao;
     public Transform openBeibao;
-    System.Collections.ArrayList DontDestoryInventoryItems=new System.Collections.ArrayList();
+    ArrayList DontDestoryInventoryItems=new ArrayList();
     bool isShowSetting;
     float showTime;
     public static HomeuiManager instance;
@@ -329,7 +329,7 @@ public class HomeuiManager : MonoBehaviour
                 print("没有找到资源");
                 sp = Resources.Load("default", typeof(Sprite)) as Sprite;
             }
-            (itemRoot.GetChild(i)).name = itemList[i];
+            itemRoot.GetChild(i).name = itemList[i];
             GameObject tt = itemRoot.GetChild(i).Find("daoju").gameObject;
             tt.GetComponent<Image>().sprite = sp;
             NewEventInterface.AddOnEvent(itemRoot.GetChild(i), selectItem, "ButtononClick");
@@ -378,7 +378,7 @@ public class HomeuiManager : MonoBehaviour
             GameInfoDataManager.GetInstance().saveInventory(itemName, 10000);
         }
         
-        GameObject newItem = Instantiate(item.gameObject, item.position, item.rotation, item.parent) as GameObject;
+        GameObject newItem = Instantiate(item.gameObject, item.position, item.rotation, item.parent);
         item = newItem.transform;
         // worldPositionStays keeps the copy at its on-screen spot, so the move below starts from
         // where the item was.

@@ -26,8 +26,6 @@ public class aboutPanel : MonoBehaviour
 
     public void onClick(GameObject go)
     {
-        Transform g_tr = go.transform;
-
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 
         root.DOScale(new Vector3(0, 0, 0), 0.4f).SetEase(Ease.InBack).OnKill(() =>

@@ -26,10 +26,10 @@ public class g6_game_2 : baseGuizi {
     /// <summary>
     /// Local centres of dials 1..4, laid out on a 2x2 grid: 1 and 2 on top, 3 and 4 below.
     /// </summary>
-    UnityEngine.Vector3 pos1 ;
-    UnityEngine.Vector3 pos2 ;
-    UnityEngine.Vector3 pos3 ;
-    UnityEngine.Vector3 pos4 ;
+    Vector3 pos1 ;
+    Vector3 pos2 ;
+    Vector3 pos3 ;
+    Vector3 pos4 ;
     /// <summary>
     /// Dial turn steps 0..7 of 45 degrees each. A ball can only pass into a dial whose step is odd
     /// (canMoveIn).
@@ -64,7 +64,7 @@ public class g6_game_2 : baseGuizi {
 
 
     }
-    void Click(UnityEngine.Transform tr)
+    void Click(Transform tr)
     {
         // Once solved, all input is ignored so the exit tweens and the timer aren't disturbed.
         if (isOver)

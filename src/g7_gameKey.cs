@@ -96,7 +96,7 @@ public class g7_gameKey : baseGuizi
                 if (SelectObj.name == go.name)
                 {
                     Transform tr = SelectObj.transform.Find("daoju");
-                    Transform ItemClone = Instantiate(tr, tr.position, tr.rotation, uiManager.instance.transform) as Transform;
+                    Transform ItemClone = Instantiate(tr, tr.position, tr.rotation, uiManager.instance.transform);
                     ItemClone.SetParent(transform, false);
                   // Shows the slot's key after 0.5 s, matching the length of the fly tween below.
                   timerManager.GetInstance().addTimer(0.5f, op11, go.transform.Find("key"));

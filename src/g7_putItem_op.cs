@@ -16,7 +16,7 @@ public class g7_putItem_op : baseGuizi
     public string useItems;
     [Tooltip("使用的道具所包含的字符串")]
     public string callUseItemMethod;
-    System.Collections.ArrayList useList = new System.Collections.ArrayList();
+    ArrayList useList = new ArrayList();
     [Tooltip("使用道具后不销毁道具")]
     public bool 不销毁道具;
     [Tooltip("使用道具后不销毁道具")]
@@ -89,18 +89,18 @@ public class g7_putItem_op : baseGuizi
                 if (Select.name=="g7_qiang")
                 {
 
-                    GameObject go = PanelManager.GetInstance().LoadOther("Prefabs/public/ShotOver", GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+                    PanelManager.GetInstance().LoadOther("Prefabs/public/ShotOver", GameObject.Find("Canvas_ui/Root").transform);
                 }
                 else if (Select.name=="g_jiezhi")
                 {
-                    GameObject go = PanelManager.GetInstance().LoadOther("Prefabs/public/jiezhiOver", GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+                    PanelManager.GetInstance().LoadOther("Prefabs/public/jiezhiOver", GameObject.Find("Canvas_ui/Root").transform);
                 }
                 // Fly mode shows the placed item after the 0.5 s flight, and the completion check
                 // is done in op11.
                 if (putFlyAnim)
                 {
                     Transform tr1 = Select.transform.Find("daoju");
-                    Transform ItemClone = Instantiate(tr1, tr1.position, tr1.rotation, uiManager.instance.transform) as Transform;
+                    Transform ItemClone = Instantiate(tr1, tr1.position, tr1.rotation, uiManager.instance.transform);
                     ItemClone.SetParent(transform, false);
                     timerManager.GetInstance().addTimer(0.5f, op11, itemRoot.Find(Select.name));
                     ItemClone.DOLocalMove(click_btn.localPosition, 0.5f).OnKill(() =>

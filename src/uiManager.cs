@@ -804,14 +804,14 @@ public class uiManager : MonoBehaviour
         }
         else if (name == "g6_yao")
         {
-            GameObject obj = PanelManager.GetInstance().LoadOther("Prefabs/public/showCY", GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+            PanelManager.GetInstance().LoadOther("Prefabs/public/showCY", GameObject.Find("Canvas_ui/Root").transform);
             timerManager.GetInstance().addTimer(3, showFirstYao1);
             gameSceneManager.instance.useItem(name, true);
         }
     }
     private void showFirstYao1(int id, object obj)
     {
-        GameObject obj1 = PanelManager.GetInstance().LoadOther("Prefabs/public/firstEat", GameObject.Find("Canvas_ui/Root").transform) as GameObject;
+        PanelManager.GetInstance().LoadOther("Prefabs/public/firstEat", GameObject.Find("Canvas_ui/Root").transform);
         timerManager.GetInstance().addTimer(3, showFirstYao);
     }
     private void showFirstYao(int id, object obj)
