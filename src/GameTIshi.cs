@@ -67,59 +67,58 @@ public class GameTIshi : MonoBehaviour
 
         xmlDoc.LoadXml(ta.text);
 
-        XmlNodeList worksheets = null;
+        XmlNodeList rows = null;
         // Spreadsheet XML format: the worksheet whose first attribute is "Sheet1" holds the table.
-        foreach (XmlNode workbook in xmlDoc.LastChild.ChildNodes)
+        foreach (XmlNode worksheet in xmlDoc.LastChild.ChildNodes)
         {
-            if (workbook.Attributes.Count > 0 && workbook.Attributes[0].Value == "Sheet1")
+            if (worksheet.Attributes.Count > 0 && worksheet.Attributes[0].Value == "Sheet1")
             {
-                worksheets = workbook.FirstChild.ChildNodes;
+                rows = worksheet.FirstChild.ChildNodes;
             }
         }
-        if (worksheets == null)
+        if (rows == null)
         {
             return;
         }
-        int row = 0;
-        foreach (XmlNode item1 in worksheets)
+        int rowNumber = 0;
+        foreach (XmlNode row in rows)
         {
-            if (item1.Name == "Row")
+            if (row.Name == "Row")
             {
                 // Row 1 is the header.
-                row++;
-                if (row == 1)
+                rowNumber++;
+                if (rowNumber == 1)
                 {
                     continue;
                 }
-                if (item1.ChildNodes[0] != null && item1.ChildNodes[0].ChildNodes[0] != null)
+                if (row.ChildNodes[0] != null && row.ChildNodes[0].ChildNodes[0] != null)
                 {
                     Dictionary<string, string> dct = new Dictionary<string, string>();
 
-                    // Columns are ordered as game id (stored as Type), country (stored as
-                    // BianHao), text.
-                    string BianHao = item1.ChildNodes[1].ChildNodes[0].InnerText;
-                    string Type = item1.ChildNodes[0].ChildNodes[0].InnerText;
-                    string Info = item1.ChildNodes[2].ChildNodes[0].InnerText;
-                    dct.Add(BianHao, Info);
+                    // Columns are ordered as game id, country, text.
+                    string country = row.ChildNodes[1].ChildNodes[0].InnerText;
+                    string gameID = row.ChildNodes[0].ChildNodes[0].InnerText;
+                    string Info = row.ChildNodes[2].ChildNodes[0].InnerText;
+                    dct.Add(country, Info);
                     // An empty country cell stops parsing, so all rows after it are ignored.
-                    if (BianHao==string.Empty)
+                    if (country==string.Empty)
                     {
                         return;
                     }
-                    if (!langhuageDire.ContainsKey(Type))
+                    if (!langhuageDire.ContainsKey(gameID))
                     {
-                        langhuageDire.Add(Type, dct);
+                        langhuageDire.Add(gameID, dct);
                     }
                     else
                     {
-                        if (!langhuageDire[Type].ContainsKey(BianHao))
+                        if (!langhuageDire[gameID].ContainsKey(country))
                         {
-                            langhuageDire[Type].Add(BianHao, Info);
+                            langhuageDire[gameID].Add(country, Info);
                         }
                         else
                         {
                             // Repeated id/country pairs keep the last row.
-                            langhuageDire[Type][BianHao] = Info;
+                            langhuageDire[gameID][country] = Info;
                         }
                     }
                 }

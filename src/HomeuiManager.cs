@@ -211,10 +211,10 @@ public class HomeuiManager : MonoBehaviour
         }
         itemCount++;
         item.name = itemName;
-        GameObject tt = item.Find("daoju").gameObject;
-        tt.GetComponent<Image>().sprite = sp;
+        GameObject obj = item.Find("daoju").gameObject;
+        obj.GetComponent<Image>().sprite = sp;
         NewEventInterface.AddOnEvent(item, selectItem, "ButtononClick");
-        tt.SetActive(true);
+        obj.SetActive(true);
         // Scrolling turns on only from 5 rows, since fewer rows need no scrolling.
         if (itemRoot.childCount < 5)
         {
@@ -330,10 +330,10 @@ public class HomeuiManager : MonoBehaviour
                 sp = Resources.Load("default", typeof(Sprite)) as Sprite;
             }
             itemRoot.GetChild(i).name = itemList[i];
-            GameObject tt = itemRoot.GetChild(i).Find("daoju").gameObject;
-            tt.GetComponent<Image>().sprite = sp;
+            GameObject obj = itemRoot.GetChild(i).Find("daoju").gameObject;
+            obj.GetComponent<Image>().sprite = sp;
             NewEventInterface.AddOnEvent(itemRoot.GetChild(i), selectItem, "ButtononClick");
-            tt.SetActive(true);
+            obj.SetActive(true);
         }
     }
 

@@ -182,12 +182,10 @@ public class g6_fanzhiFaMa : baseGuizi {
                 return;
             }
 
-            // These locals hide the numb1 and numb2 fields. Both values are read before either
-            // SetNumb call so the swap doesn't overwrite one with the other.
-            int numb1 = GetNumb(int.Parse(seleOBJ.name));
-            int numb2 = GetNumb(int.Parse(_go.name));
-            SetNumb(seleOBJ, numb2);
-            SetNumb(_go, numb1);
+            int pos1 = GetNumb(int.Parse(seleOBJ.name));
+            int pos2 = GetNumb(int.Parse(_go.name));
+            SetNumb(seleOBJ, pos2);
+            SetNumb(_go, pos1);
 
             // Redrawing runs init on both tiles, which also removes the selection outline from
             // seleOBJ.

@@ -21,10 +21,10 @@ public class g7_gameKey : baseGuizi
         {
             GameObject item = keyRoot.GetChild(i).gameObject;
             EventInterface.AddOnEvent(item, gameObject, "Click1");
-           bool bo1 = SQLManager.GetInstance().GetPutItemState(item.name, LevelInGame, sceneInGame);
-            bool bo2 = SQLManager.GetInstance().GetGetItemState(item.name, LevelInGame);
+           bool isPutBack = SQLManager.GetInstance().GetPutItemState(item.name, LevelInGame, sceneInGame);
+            bool isTaken = SQLManager.GetInstance().GetGetItemState(item.name, LevelInGame);
             // Key not yet picked up: the slot still holds its original key, unless it is slot 1.
-            if (!bo2)
+            if (!isTaken)
             {
                 if (i!=1)
                 {
@@ -37,7 +37,7 @@ public class g7_gameKey : baseGuizi
             {
                 // Key picked up and put back here counts as shown; picked up and not returned
                 // leaves the slot empty.
-                if (bo1)
+                if (isPutBack)
                 {
                     if (i != 1)
                     {
@@ -99,7 +99,7 @@ public class g7_gameKey : baseGuizi
                     Transform ItemClone = Instantiate(tr, tr.position, tr.rotation, uiManager.instance.transform);
                     ItemClone.SetParent(transform, false);
                   // Shows the slot's key after 0.5 s, matching the length of the fly tween below.
-                  timerManager.GetInstance().addTimer(0.5f, op11, go.transform.Find("key"));
+                  timerManager.GetInstance().addTimer(0.5f, showPutItem, go.transform.Find("key"));
                     ItemClone.DOLocalMove(go.transform.localPosition, 0.5f).OnKill(() =>
                     {
                         // The flying copy is only visual and is removed when its tween ends or is
@@ -118,7 +118,7 @@ public class g7_gameKey : baseGuizi
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
     }
 
-    private void op11(int id, object tr1)
+    private void showPutItem(int id, object tr1)
     {
         Transform tr = (Transform)tr1;
         tr.gameObject.SetActive(true);

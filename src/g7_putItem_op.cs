@@ -96,13 +96,13 @@ public class g7_putItem_op : baseGuizi
                     PanelManager.GetInstance().LoadOther("Prefabs/public/jiezhiOver", GameObject.Find("Canvas_ui/Root").transform);
                 }
                 // Fly mode shows the placed item after the 0.5 s flight, and the completion check
-                // is done in op11.
+                // is done in showPutItem.
                 if (putFlyAnim)
                 {
                     Transform tr1 = Select.transform.Find("daoju");
                     Transform ItemClone = Instantiate(tr1, tr1.position, tr1.rotation, uiManager.instance.transform);
                     ItemClone.SetParent(transform, false);
-                    timerManager.GetInstance().addTimer(0.5f, op11, itemRoot.Find(Select.name));
+                    timerManager.GetInstance().addTimer(0.5f, showPutItem, itemRoot.Find(Select.name));
                     ItemClone.DOLocalMove(click_btn.localPosition, 0.5f).OnKill(() =>
                     {
                         DestroyObject(ItemClone.gameObject);
@@ -168,7 +168,7 @@ public class g7_putItem_op : baseGuizi
             }
         }
     }
-    void op11(int id,object tr1)
+    void showPutItem(int id,object tr1)
     {
         Transform tr = (Transform)tr1;
         tr.gameObject.SetActive(true);

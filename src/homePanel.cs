@@ -145,10 +145,10 @@ public class homePanel : MonoBehaviour
         else
         {
             print(www.text);
-            cofigInfo clr = cofigInfo.CreateFromJSON(www.text);
-            print(clr.state);
-            print(clr.comment);
-            if (clr.state == 1 && clr.comment == 1)
+            cofigInfo config = cofigInfo.CreateFromJSON(www.text);
+            print(config.state);
+            print(config.comment);
+            if (config.state == 1 && config.comment == 1)
             {
                 isOpen = true;
             }

@@ -203,13 +203,11 @@ public class pingtuOP_1 : baseGuizi
 
             }
         }
-        // These locals shadow the fields numb1 and numb2. Both pieces are read before either
-        // SetNumb, so neither is lost.
-        int numb1 = GetNumb(int.Parse(seleOBJ.name));
-        int numb2 = GetNumb(int.Parse(go.name));
+        int pos1 = GetNumb(int.Parse(seleOBJ.name));
+        int pos2 = GetNumb(int.Parse(go.name));
 
-        SetNumb(seleOBJ, numb2);
-        SetNumb(go, numb1);
+        SetNumb(seleOBJ, pos2);
+        SetNumb(go, pos1);
         initBtnNumb(go);
         // Redraw both slots and clear the selection before testing the layout.
         initBtnNumb(seleOBJ);

@@ -94,7 +94,7 @@ public class putItem_op : baseGuizi
                     Transform PItemResources = goo.transform.Find("daoju");
                     Transform ItemClone = Instantiate(PItemResources, PItemResources.position, PItemResources.rotation, uiManager.instance.transform);
                     ItemClone.SetParent(transform,false);
-                    timerManager.GetInstance().addTimer(0.5f, op11, itemRoot.Find(goo.name));
+                    timerManager.GetInstance().addTimer(0.5f, showPutItem, itemRoot.Find(goo.name));
                     ItemClone.DOLocalMove(click_btn.localPosition, 0.5f).OnKill(() =>
                     {
                         DestroyObject(ItemClone.gameObject);
@@ -125,7 +125,7 @@ public class putItem_op : baseGuizi
                 // Saved at once, even while the fly animation is still running.
                 SQLManager.GetInstance().ChangePutItemState(goo.name, LevelInGame, sceneInGame, true);
                 // With putFlyAnim the slot is not active yet, so the completion test waits for
-                // op11.
+                // showPutItem.
                 if (!putFlyAnim && checkIsOk())
                 {
 
@@ -161,7 +161,7 @@ public class putItem_op : baseGuizi
     /// Timer callback for the fly path, where tr1 is the itemRoot child for the item. It reveals
     /// that child, then runs the completion test.
     /// </summary>
-    void op11(int id, object tr1)
+    void showPutItem(int id, object tr1)
     {
         Transform item = (Transform)tr1;
         item.gameObject.SetActive(true);
