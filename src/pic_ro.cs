@@ -122,7 +122,7 @@ public class pic_ro : baseGuizi
 
             // Wraps the step count when it reaches a full turn. With jiaodu = 45, step 8 gives 360
             // and resets to 0, so steps run 0 to 7 and answers outside that range never match.
-            if ((((star1 * jiaodu) >= 360)) || ((((star1 * jiaodu) <= -360))))
+            if (star1 * jiaodu >= 360 || star1 * jiaodu <= -360)
             {
                 star1 = 0;
             }
@@ -138,7 +138,7 @@ public class pic_ro : baseGuizi
         {
             star2++;
 
-            if (((star2 * jiaodu) >= 360)|| ((((star2 * jiaodu) <= -360))))
+            if (star2 * jiaodu >= 360 || star2 * jiaodu <= -360)
             {
                 star2 = 0;
             }
@@ -149,7 +149,7 @@ public class pic_ro : baseGuizi
         {
             star3++;
 
-            if (((star3 * jiaodu) >= 360)|| ((((star3 * jiaodu) <= -360))))
+            if (star3 * jiaodu >= 360 || star3 * jiaodu <= -360)
             {
                 star3 = 0;
             }
@@ -160,7 +160,7 @@ public class pic_ro : baseGuizi
         {
             star4++;
 
-            if (((star4 * jiaodu) >= 360)|| ((((star4 * jiaodu) <= -360))))
+            if (star4 * jiaodu >= 360 || star4 * jiaodu <= -360)
             {
                 star4 = 0;
             }
@@ -171,7 +171,7 @@ public class pic_ro : baseGuizi
         {
             star5++;
 
-            if (((star5 * jiaodu) >= 360)|| ((((star5 * jiaodu) <= -360))))
+            if (star5 * jiaodu >= 360 || star5 * jiaodu <= -360)
             {
                 star5 = 0;
             }
@@ -182,7 +182,7 @@ public class pic_ro : baseGuizi
         {
             star6++;
 
-            if (((star6 * jiaodu) >= 360)|| ((((star6 * jiaodu) <= -360))))
+            if (star6 * jiaodu >= 360 || star6 * jiaodu <= -360)
             {
                 star6 = 0;
             }
